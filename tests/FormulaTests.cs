@@ -10,15 +10,16 @@ namespace Zenrolor.Math.Default.Tests
     public class FormulaTests
     {
         /// <summary>
-        /// 如宿主程序：反射创建插件中的公式，按名称执行
+        /// 如宿主程序：反射创建插件中的公式
         /// </summary>
+        static readonly IMath[] Formulas = typeof(IMath).Assembly.GetTypes()
+            .Where(t => typeof(IMath).IsAssignableFrom(t) && t.IsClass)
+            .Select(t => (IMath)Activator.CreateInstance(t))
+            .ToArray();
+
         static object Run(string name, string[] parameters, string equipBrand, params object[] buff)
         {
-            IMath math = typeof(IMath).Assembly.GetTypes()
-                .Where(t => typeof(IMath).IsAssignableFrom(t) && t.IsClass)
-                .Select(t => (IMath)Activator.CreateInstance(t))
-                .Single(m => m.Name == name);
-            return math.Execute(parameters, buff, equipBrand);
+            return Formulas.Single(m => m.Name == name).Execute(parameters, buff, equipBrand);
         }
 
         static string Text(object result)
@@ -75,10 +76,7 @@ namespace Zenrolor.Math.Default.Tests
         public void EveryCaptionShowsItsTextAndUsage()
         {
             ResourceService.RegisterStrings("TheChecker2.default.StringResources", typeof(IMath).Assembly);
-            string[] captions = typeof(IMath).Assembly.GetTypes()
-                .Where(t => typeof(IMath).IsAssignableFrom(t) && t.IsClass)
-                .Select(t => ((IMath)Activator.CreateInstance(t)).Caption)
-                .ToArray();
+            string[] captions = Formulas.Select(m => m.Caption).ToArray();
             Assert.Equal(10, captions.Length);
             Assert.All(captions, c => Assert.Contains("示例：", c));
             Assert.Contains(captions, c => c.Contains("取十进制数指定位的值(0或1).") && c.Contains("\tDefault_Bit(0,2)"));
