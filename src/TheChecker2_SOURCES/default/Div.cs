@@ -36,11 +36,11 @@ namespace Zenrolor.Math.Default
             if (buff[0] == null) return NullResult;
             if (parameters.Length > 0)
             {
-                double separator = 0;
-                double input1 = 0;
-                if (double.TryParse(parameters[0], out separator)
-                    && double.TryParse(buff[0].ToString(), out input1))
-                    return input1 / separator;
+                double divisor = 0;
+                double dividend = 0;
+                if (double.TryParse(parameters[0], out divisor)
+                    && double.TryParse(buff[0].ToString(), out dividend))
+                    return dividend / divisor;
             }
             return buff[0];
         }
@@ -76,11 +76,11 @@ namespace Zenrolor.Math.Default
             if (buff[0] == null) return NullResult;
             if (parameters.Length > 0)
             {
-                double separator = 0;
-                double input1 = 0;
-                if (double.TryParse(parameters[0], out separator)
-                    && double.TryParse(buff[0].ToString(), out input1))
-                    return (short)input1 / separator;
+                double divisor = 0;
+                double dividend = 0;
+                if (double.TryParse(parameters[0], out divisor)
+                    && double.TryParse(buff[0].ToString(), out dividend))
+                    return (short)dividend / divisor;
             }
             return buff[0];
         }

@@ -182,11 +182,11 @@ namespace Zenrolor.Math.Default
             uint outvalue = Convert.ToUInt32(result, 16);
             if (parameters.Length == 1)
             {
-                double separator = 0;
-                double input1 = 0;
-                if (double.TryParse(parameters[0], out separator)
-                    && double.TryParse(outvalue.ToString(), out input1))
-                    return input1 / separator;
+                double divisor = 0;
+                double dividend = 0;
+                if (double.TryParse(parameters[0], out divisor)
+                    && double.TryParse(outvalue.ToString(), out dividend))
+                    return dividend / divisor;
             }
             return outvalue.ToString();
         }
