@@ -250,38 +250,38 @@ namespace Zenrolor.Math.Default
             {
                 return "0";
             }
-            string inBsin=buff[0].ToString();
+            string digits=buff[0].ToString();
             string value = string.Empty;
-            for (int i=0;i<inBsin.Length;i++)
+            for (int i=0;i<digits.Length;i++)
             {
-                int[] num4 = ParseBinaryValue(Convert.ToInt32(inBsin.Substring(inBsin.Length - 1 - i, 1)), 4);
+                int[] digitBits = ParseBinaryValue(Convert.ToInt32(digits.Substring(digits.Length - 1 - i, 1)), 4);
                  
                  for( int k=0;k<4;k++)
                  {
-                     value=value+num4[k];
+                     value=value+digitBits[k];
                  }
                 
                  result=value+result;
                  value=string.Empty;
             }
-            string result2 = result.PadLeft(16, '0');
-            if (result2.Length == 16)
+            string padded = result.PadLeft(16, '0');
+            if (padded.Length == 16)
             {
-                result = result2.Substring(15 - index, 1);
+                result = padded.Substring(15 - index, 1);
             }
             return result;
         }
 
         private int[] ParseBinaryValue(int x, int len)
         {
-            int[] numArray = new int[len];
-            int num = 1;
+            int[] bits = new int[len];
+            int mask = 1;
             for (int i = len - 1; i >= 0; i--)
             {
-                numArray[i] = ((x & num) == 0) ? 0 : 1;
-                num = num << 1;
+                bits[i] = ((x & mask) == 0) ? 0 : 1;
+                mask = mask << 1;
             }
-            return numArray;
+            return bits;
         }
     }
 }
