@@ -178,8 +178,8 @@ namespace Zenrolor.Math.Default
         {
             if (buff.Length == 0) return NullResult;
             if (buff[0] == null) return NullResult;
-            String result = buff[0].ToString();
-            uint outvalue = Convert.ToUInt32(result, 16);
+            String hex = buff[0].ToString();
+            uint outvalue = Convert.ToUInt32(hex, 16);
             if (parameters.Length == 1)
             {
                 double divisor = 0;
