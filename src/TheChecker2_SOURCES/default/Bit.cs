@@ -43,9 +43,8 @@ namespace Zenrolor.Math.Default
 
             int value = buff[0];
             value >>= index;//右移索引位置
-            int m = -1;
-            m = ~(m << len);
-            int result = value & m;//值按二进制表示，0同真则为0，右移0位就等于原值
+            int mask = ~(-1 << len);
+            int result = value & mask;//值按二进制表示，0同真则为0，右移0位就等于原值
             return result;
         }
 
@@ -99,12 +98,12 @@ namespace Zenrolor.Math.Default
                 //取单个位
                 if (parameters.Length == 1)
                 {
-                    return this.Execute((int)Convert.ToInt16(parameters[0]), 1, resultValue);
+                    return this.Execute(Convert.ToInt16(parameters[0]), 1, resultValue);
                 }
                 //取数字段多位
                 else if (parameters.Length == 2)
                 {
-                    return this.Execute((int)Convert.ToInt16(parameters[0]), (int)Convert.ToInt16(parameters[1]), resultValue);
+                    return this.Execute(Convert.ToInt16(parameters[0]), Convert.ToInt16(parameters[1]), resultValue);
                 }
                 
             }

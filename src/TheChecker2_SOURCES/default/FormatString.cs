@@ -237,7 +237,7 @@ namespace Zenrolor.Math.Default
                 //取单个位
                 if (parameters.Length == 1)
                 {
-                    return this.Execute((int)Convert.ToInt16(parameters[0]), 1, value);
+                    return this.Execute(Convert.ToInt16(parameters[0]), 1, value);
                 }
             }
             return buff[0];
