@@ -130,7 +130,7 @@ namespace Zenrolor.Math.Default
             if (seconds / 3600 != 0)
             {
                 hours = seconds / 3600;
-                result = (seconds / 3600).ToString().PadLeft(2, '0') + ":";
+                result = hours.ToString().PadLeft(2, '0') + ":";
             }
             else
             {
@@ -139,7 +139,7 @@ namespace Zenrolor.Math.Default
             if (seconds >= 60)
             {
                 mins = (seconds - hours * 3600) / 60;
-                result = result + ((seconds - hours * 3600) / 60).ToString().PadLeft(2, '0') + ":";
+                result = result + mins.ToString().PadLeft(2, '0') + ":";
             }
             else
             {

@@ -33,7 +33,7 @@ namespace Zenrolor.Math.Default
         {
             try
             {
-                if (buff.Length == 0 || buff.Length != 2) return NullResult;
+                if (buff.Length != 2) return NullResult;
 
                 short low = Convert.ToInt16(buff[0]);
                 short high = Convert.ToInt16(buff[1]);
@@ -84,7 +84,7 @@ namespace Zenrolor.Math.Default
         {
             try 
 	        {	        
-                if (buff.Length == 0 || buff.Length != 2) return NullResult;
+                if (buff.Length != 2) return NullResult;
 
                 float result = 0.0f;//类型剧变（float型占4个字节，两个short压缩成一个float）
                 if (equipBrand.Equals("Siemens", StringComparison.CurrentCultureIgnoreCase))
